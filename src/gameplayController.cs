@@ -83,7 +83,7 @@ public class gameplayController : MonoBehaviour
             Tracks[1].SetActive(true);
             Tracks[2].SetActive(false);
         }
-        if (SelectedLevel > 14)
+        if (SelectedLevel > 9)
         {
             DirectionalLights[2].SetActive(true);
             Tracks[0].SetActive(false);
@@ -459,11 +459,6 @@ public class gameplayController : MonoBehaviour
 
     public void SetSpeed()
     {
-        // Raises the stored speed itself to at least 120, not just this car's limit.
-        if (_DataManager.Instance.Total_Speed < 120)
-        {
-            _DataManager.Instance.Total_Speed = 120;
-        }
         // Each car has a minimum top speed. For example, car 3 with a stored speed of 140 gets
         // 153, and car 3 with 170 keeps 170.
         switch (_DataManager.Instance.CurrentCarNo)
@@ -500,6 +495,11 @@ public class gameplayController : MonoBehaviour
                 if (_DataManager.Instance.Total_Speed < 189)
                 { SelectedCar.GetComponent<RCC_CarControllerV3>().maxspeed = 189; }
                 break;
+        }
+        // Raises the stored speed itself to at least 120, not just this car's limit.
+        if (_DataManager.Instance.Total_Speed < 120)
+        {
+            _DataManager.Instance.Total_Speed = 120;
         }
     }
 }

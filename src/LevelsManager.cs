@@ -93,7 +93,9 @@ public class LevelsManager : MonoBehaviour
         }
         else
         {
-            // Cleared on non-final laps so the next lap's order counts from zero.
+            // Cleared on non-final laps so the next lap's order counts from zero and the player's
+            // next exit counts again.
+            flag = true;
             Positions = 0;
             MyPosition = 0;
         }

@@ -161,6 +161,9 @@ public class GameplayTests
         s.Run("finish AI");
         s.Run("finish Play");
         Assert.Equal((1, 0, 0, 0), (s.FinishLine.CurrentLap, s.FinishLine.Positions, s.FinishLine.MyPosition, outcomes));
+        // The player's next exit counts the last lap.
+        s.Run("finish Play");
+        Assert.Equal((2, 1, 1), (s.FinishLine.CurrentLap, s.FinishLine.MyPosition, outcomes));
     }
 
     [Fact]

@@ -174,7 +174,7 @@ public class GameScene
         else if (command == "enter") Car.SendMessage("OnTriggerEnter", Prop(arg));
         else if (command == "exit") Car.SendMessage("OnTriggerExit", Prop(arg));
         else if (command == "hit") Car.SendMessage("OnCollisionEnter", new Collision(Prop(arg), new Vector3(0, 0, -8)));
-        else if (command == "finish") FinishLine.gameObject.SendMessage("OnTriggerExit", arg == "Play" ? playerCollider : Prop(arg, Make("Colliders").transform));
+        else if (command == "finish") FinishLine.gameObject.SendMessage("OnTriggerExit", arg == "Play" ? playerCollider : Prop(arg, Make("Colliders", Rivals[Controller.SelectedLevel].transform).transform));
         else Press(arg);
     }
 

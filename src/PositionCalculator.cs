@@ -29,9 +29,9 @@ public class PositionCalculator : MonoBehaviour
         print(other.transform.parent.gameObject.name + "  entered checkpoint trigger");
         if (other.transform.parent.gameObject.name == "Colliders")
         {
-            // Counter points at the next free slot, so the array's length caps how many exits are
-            // recorded.
-            CarPositions[Counter] = other.transform.parent.gameObject.name;
+            // Records the car that holds the "Colliders" object. Counter points at the next free
+            // slot, so the array's length caps how many exits are recorded.
+            CarPositions[Counter] = other.transform.parent.parent.gameObject.name;
             Counter += 1;
         }
        

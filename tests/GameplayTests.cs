@@ -167,15 +167,16 @@ public class GameplayTests
     }
 
     [Fact]
-    public void CheckpointRecordsOnlyCollidersUnderColliders()
+    public void CheckpointRecordsTheCarsOfCollidersUnderColliders()
     {
         var s = Load(mode: 1);
         s.Run("finish AI");
         var wheel = new GameObject("Wheel");
         wheel.transform.SetParent(new GameObject("Body").transform);
         s.FinishLine.gameObject.SendMessage("OnTriggerExit", wheel.AddComponent<Collider>());
-        Assert.Equal(new[] { "Colliders", null, null, null }, s.Checkpoint.CarPositions);
-        Assert.Equal(1, s.Checkpoint.Counter);
+        s.Run("finish Play");
+        Assert.Equal(new[] { "Rival", "Car 3", null, null }, s.Checkpoint.CarPositions);
+        Assert.Equal(2, s.Checkpoint.Counter);
     }
 
     [Fact]

@@ -338,7 +338,6 @@ public class gameplayController : MonoBehaviour
         {
             levelTimer = 30;
             StartTimer();
-            Timer();
             timePannel.SetActive(true);
         }
     }

@@ -151,7 +151,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void ALapThatIsNotTheLastClearsThePlaces()
+    public void ALapThatIsNotTheLastClearsThePlacesAndTheNextLapCounts()
     {
         var s = Load(mode: 1);
         s.FinishLine.TotalLaps = 2;

@@ -16,7 +16,7 @@ public class LevelsManager : MonoBehaviour
 
      
     
-    bool flag;
+    bool playerExitCounts;
 
     private void Awake()
     {
@@ -29,7 +29,7 @@ public class LevelsManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        flag = true;
+        playerExitCounts = true;
         CurrentLap = 0;
         Positions = 0;
         MyPosition = 0;
@@ -54,10 +54,10 @@ public class LevelsManager : MonoBehaviour
 
         if (other.gameObject.CompareTag("Play"))
         {
-            if (flag)
+            if (playerExitCounts)
             {
 
-                flag = false;
+                playerExitCounts = false;
                 MyPosition = Positions;
 
                 LapsManager();
@@ -95,7 +95,7 @@ public class LevelsManager : MonoBehaviour
         {
             // Cleared on non-final laps so the next lap's order counts from zero and the player's
             // next exit counts again.
-            flag = true;
+            playerExitCounts = true;
             Positions = 0;
             MyPosition = 0;
         }

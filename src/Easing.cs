@@ -100,16 +100,14 @@ public static class Easing
 
     public static float EaseInQuad(float t, float b, float c, float d)
     {
-        var tp = t;
-        // tp becomes t/d before it is squared; b=0, c=10, t=1, d=2 gives 2.5.
-        return c * (tp /= d) * tp + b;
+        // t becomes t/d before it is squared; b=0, c=10, t=1, d=2 gives 2.5.
+        return c * (t /= d) * t + b;
     }
 
     public static float EaseOutQuad(float t, float b, float c, float d)
     {
-        var tp = t;
         // Works out to c * p * (2 - p) + b with p = t/d; same inputs give 7.5, fast at first then
         // slow near the end.
-        return -c * (tp /= d) * (tp - 2) + b;
+        return -c * (t /= d) * (t - 2) + b;
     }
 }

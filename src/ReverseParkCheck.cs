@@ -142,17 +142,11 @@ public class ReverseParkCheck : MonoBehaviour
     {
         if (col.tag == "Close")
         {
-            // toggle is local and set true just above, so this block runs on every exit.
-            bool toggle = true;
-            if (toggle == true)
+            Score++;
+            Debug.Log("Trigger exit Score :" + Score);
+            if (Score < 0)
             {
-                Score++;
-                Debug.Log("Trigger exit Score :" + Score);
-                if (Score < 0)
-                {
-                    Score = 0;
-                }
-                toggle = false;
+                Score = 0;
             }
             
             // Uses >=, so the check still passes when the score overshoots the target.
